@@ -1,6 +1,6 @@
 #region Using directives
 
-using Styx.Crypto.X509Certificates;
+using System.Security.Cryptography.X509Certificates;
 using System;
 using System.ComponentModel;
 using System.Drawing;
