@@ -160,7 +160,7 @@ namespace Styx.Controls.CertificateCheck
             this.label4.Name = "label4";
             this.label4.Size = new System.Drawing.Size(233, 13);
             this.label4.TabIndex = 19;
-            this.label4.Text = "При выполнении проверки НЕ учитвать, что:";
+            this.label4.Text = "При выполнении проверки НЕ учитывать, что:";
             // 
             // chkIgnoreRootRevocationUnknown
             // 
