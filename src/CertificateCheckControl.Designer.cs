@@ -44,11 +44,11 @@ namespace Styx.Controls.CertificateCheck
         #endregion
 
         #region Data
-        private static X509Certificate2 _cert;
-        private static X509Chain _workchain;
-        private static X509Chain _chain;
-        private static string[] _status;
-        private static bool _chainChange;
+        private X509Certificate2 _cert;
+        private X509Chain _workchain;
+        private X509Chain _chain;
+        private string[] _status;
+        private bool _chainChange;
 
 
         [Category("Вход")]
@@ -455,6 +455,7 @@ namespace Styx.Controls.CertificateCheck
             SwitchAllFlags(!chkAllFlags.Checked);
             OffAllFlags();
             chkNoFlag.Enabled = !chkAllFlags.Checked;
+            _chain.ChainPolicy.VerificationFlags = X509VerificationFlags.NoFlag;
             if (!chkAllFlags.Checked)
                 return;
 
@@ -464,6 +465,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreNotTimeValid_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreNotTimeValid;
             if (!chkIgnoreNotTimeValid.Checked)
                 return;
 
@@ -473,6 +475,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreCtlNotTimeValid_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreCtlNotTimeValid;
             if (!chkIgnoreCtlNotTimeValid.Checked)
                 return;
 
@@ -482,6 +485,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreNotTimeNested_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreNotTimeNested;
             if (!chkIgnoreNotTimeNested.Checked)
                 return;
 
@@ -491,6 +495,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreInvalidBasicConstraints_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreInvalidBasicConstraints;
             if (!chkIgnoreInvalidBasicConstraints.Checked)
                 return;
 
@@ -500,6 +505,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkAllowUnknownCertificateAuthority_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.AllowUnknownCertificateAuthority;
             if (!chkAllowUnknownCertificateAuthority.Checked)
                 return;
 
@@ -509,6 +515,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreWrongUsage_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreWrongUsage;
             if (!chkIgnoreWrongUsage.Checked)
                 return;
 
@@ -518,6 +525,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreInvalidName_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreInvalidName;
             if (!chkIgnoreInvalidName.Checked)
                 return;
 
@@ -527,6 +535,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreInvalidPolicy_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreInvalidPolicy;
             if (!chkIgnoreInvalidPolicy.Checked)
                 return;
 
@@ -536,6 +545,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreEndRevocationUnknown_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreEndRevocationUnknown;
             if (!chkIgnoreEndRevocationUnknown.Checked)
                 return;
 
@@ -545,6 +555,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreCtlSignerRevocationUnknown_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreCtlSignerRevocationUnknown;
             if (!chkIgnoreCtlSignerRevocationUnknown.Checked)
                 return;
 
@@ -554,6 +565,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreCertificateAuthorityRevocationUnknown_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreCertificateAuthorityRevocationUnknown;
             if (!chkIgnoreCertificateAuthorityRevocationUnknown.Checked)
                 return;
 
@@ -563,6 +575,7 @@ namespace Styx.Controls.CertificateCheck
 
         private void chkIgnoreRootRevocationUnknown_CheckedChanged(object sender, EventArgs e)
         {
+            _chain.ChainPolicy.VerificationFlags = _chain.ChainPolicy.VerificationFlags & ~X509VerificationFlags.IgnoreRootRevocationUnknown;
             if (!chkIgnoreRootRevocationUnknown.Checked)
                 return;
 

@@ -78,6 +78,12 @@ namespace Styx.Controls.CertificateCheck.Tests
             Assert.Equal(new[] { "PartialChain", "RevocationStatusUnknown", "OfflineRevocation" }, _control.ChainStatus);
 
             Part<ComboBox>("cbRevocationMode").SelectedIndex = 0;
+            // второй элемент управления на другой форме не меняет политику первого
+            using (Form other = new Form())
+            {
+                other.Controls.Add(new CertificateCheckControl());
+                other.Show();
+            }
             Assert.False(VerifyChain("leaf.cer"));
             Assert.Equal(new[] { "PartialChain" }, _control.ChainStatus);
         }
@@ -133,6 +139,11 @@ namespace Styx.Controls.CertificateCheck.Tests
             Part<CheckBox>("chkIgnoreNotTimeValid").Checked = true;
             Assert.True(VerifyChain("expired.cer"));
 
+            // снятая галочка убирает флаг из политики
+            Part<CheckBox>("chkIgnoreNotTimeValid").Checked = false;
+            Assert.False(VerifyChain("expired.cer"));
+            Part<CheckBox>("chkIgnoreNotTimeValid").Checked = true;
+
             // "Нет флагов" сбрасывает политику
             Part<CheckBox>("chkNoFlag").Checked = true;
             Assert.False(VerifyChain("expired.cer"));
@@ -141,6 +152,9 @@ namespace Styx.Controls.CertificateCheck.Tests
             Part<CheckBox>("chkAllFlags").Checked = true;
             Assert.True(VerifyChain("expired.cer"));
             Assert.Equal(new[] { "UntrustedRoot", "NotTimeValid" }, _control.ChainStatus);
+
+            Part<CheckBox>("chkAllFlags").Checked = false;
+            Assert.False(VerifyChain("expired.cer"));
         }
 
         [Fact]
