@@ -407,7 +407,7 @@ namespace Styx.Controls.CertificateCheck
             this.Controls.Add(this.groupBox3);
             this.Name = "CertificateCheckControl";
             this.Size = new System.Drawing.Size(446, 333);
-            this.Load += new System.EventHandler(this.CertificateUserControl_Load);
+            this.Load += new System.EventHandler(this.CertificateCheckControl_Load);
             this.groupBox3.ResumeLayout(false);
             this.groupBox3.PerformLayout();
             this.ResumeLayout(false);
@@ -419,7 +419,7 @@ namespace Styx.Controls.CertificateCheck
         /// <summary>
         /// Загрузка элемента управления
         /// </summary>
-        private void CertificateUserControl_Load(object sender, EventArgs e)
+        private void CertificateCheckControl_Load(object sender, EventArgs e)
         {
             _chain = new X509Chain();
             _chain.ChainPolicy.RevocationFlag = X509RevocationFlag.ExcludeRoot;
